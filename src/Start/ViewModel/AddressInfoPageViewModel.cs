@@ -1,0 +1,159 @@
+using System;
+using System.Windows.Controls;
+using System.Globalization;
+using System.Linq;
+using AccountApplication.Model;
+
+namespace AccountApplication.Start.ViewModel
+{
+    /// <summary>
+    /// Wizard page for the company address; its fields read and write the shared model directly.
+    /// </summary>
+    public class AddressInfoPageViewModel : StartWizardPageViewModelBase
+    {
+        public AddressInfoPageViewModel(AccountApplicationStartModel accountApplicationModel): base(accountApplicationModel)
+        {
+        }
+
+        #region Fields
+
+        #endregion
+
+        #region Display
+
+        public override String DisplayName => "Adres Bilgileri";
+
+        /// <summary>
+        /// Country, city, subdivision and postal zone are required; every field, including the
+        /// optional ones, must also pass the length check. The first failing rule stops validation.
+        /// </summary>
+        internal override Boolean IsValid()
+        {
+            var name = new RequiredValidator();
+            var maxlength = new MaxLengthValidator();
+
+            if (name.Validate(AddressCountry, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxlength.Validate(AddressCountry, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+
+            if (name.Validate(AddressCity, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxlength.Validate(AddressCity, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+
+            if (name.Validate(AddressSubDivisionName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxlength.Validate(AddressSubDivisionName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+
+            if (maxlength.Validate(AddressRegion, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+
+            if (maxlength.Validate(AddressStreetName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (name.Validate(AddressPostalZone, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxlength.Validate(AddressPostalZone, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxlength.Validate(AddressBuildingName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxlength.Validate(AddressBuildingNumber, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxlength.Validate(AddressRoom, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            return true;
+        }
+        #endregion
+
+        internal override void OnLoad()
+        {
+        }
+
+        public String AddressCountry
+        {
+            get { return AccountApplication.AddressCountry; }
+            set
+            {
+                this.AccountApplication.AddressCountry = value;
+            }
+        }
+        public String AddressCity
+        {
+            get { return AccountApplication.AddressCity; }
+            set
+            {
+                this.AccountApplication.AddressCity = value;
+            }
+        }
+        public String AddressSubDivisionName
+        {
+            get { return AccountApplication.AddressSubDivisionName; }
+            set
+            {
+                this.AccountApplication.AddressSubDivisionName = value;
+            }
+        }
+        public String AddressRegion
+        {
+            get { return AccountApplication.AddressRegion; }
+            set
+            {
+                this.AccountApplication.AddressRegion = value;
+            }
+        }
+        public String AddressStreetName
+        {
+            get { return AccountApplication.AddressStreetName; }
+            set
+            {
+                this.AccountApplication.AddressStreetName = value;
+            }
+        }
+        public String AddressPostalZone
+        {
+            get { return AccountApplication.AddressPostalZone; }
+            set
+            {
+                this.AccountApplication.AddressPostalZone = value;
+            }
+        }
+        public String AddressBuildingName
+        {
+            get { return AccountApplication.AddressBuildingName; }
+            set
+            {
+                this.AccountApplication.AddressBuildingName = value;
+            }
+        }
+        public String AddressBuildingNumber
+        {
+            get { return AccountApplication.AddressBuildingNumber; }
+            set
+            {
+                this.AccountApplication.AddressBuildingNumber = value;
+            }
+        }
+        public String AddressRoom
+        {
+            get { return AccountApplication.AddressRoom; }
+            set
+            {
+                this.AccountApplication.AddressRoom = value;
+            }
+        }
+
+        /// <summary>
+        /// True when at least one pending application has status 1, 3 or 6. Throws if
+        /// CustomerApplications has not been set yet, which happens only after a successful code
+        /// check.
+        /// </summary>
+        public bool IsEnabled
+        {
+            get
+            {
+                return AccountApplication.CustomerApplications.Count(e=>e.Status == 1 || e.Status == 3 || e.Status == 6) > 0;
+            }
+        }
+    }
+}
