@@ -5,13 +5,13 @@ using AccountApplication.Model;
 
 namespace AccountApplication.Helper
 {
-	public class Extensions
+	public static class Extensions
 	{
 		/// <summary>
 		/// Maps phone-type labels to codes "1"–"6" and back; unknown labels become "7", and unknown
 		/// codes, including "7", become "other".
 		/// </summary>
-		public static string PhoneTypeConverter(string input, bool reverse)
+		public static string PhoneTypeConverter(this string input, bool reverse)
 		{
 			if (reverse==true)
 				switch (input)

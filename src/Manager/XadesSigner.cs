@@ -1,4 +1,3 @@
-using AccountApplication.InboxApi;
 
 using System;
 using System.Threading;

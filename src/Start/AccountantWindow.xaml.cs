@@ -1,9 +1,5 @@
-using AccountApplication.Bill;
 using AccountApplication.Helper;
 using AccountApplication.Model;
-using AccountApplication.Model.Common;
-using AccountApplication.Model.enums;
-using AccountApplication.Model.Manager;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -29,7 +25,7 @@ namespace AccountApplication.Start
 
             if (_accountantModel.AccountantName != null)
             {
-                this.TitleType.SelectedValuePath = _accountantModel.AccountantType.ToString();
+                this.TitleType.SelectedValue = _accountantModel.AccountantType.ToString();
                 this.Title.Text = _accountantModel.AccountantTypeOther;
                 this.Name.Text = _accountantModel.AccountantName;
                 this.EngagementType.Text = _accountantModel.AccountantEngagementType;
@@ -42,7 +38,7 @@ namespace AccountApplication.Start
                 this.City.Text = _accountantModel.AccountantCity;
                 this.Country.Text = _accountantModel.AccountantCountry;
                 this.PostalZone.Text = _accountantModel.AccountantZipOrPostalCode;
-                this.PhoneType.Tag = _accountantModel.AccountantContactPhoneNumberDescription;
+                this.PhoneType.Text = _accountantModel.AccountantContactPhoneNumberDescription;
                 this.PhoneNumber.Text = _accountantModel.AccountantContactPhoneNumber;
                 this.FaxNumber.Text = _accountantModel.AccountantContactFaxNumber;
                 this.EMail.Text = _accountantModel.AccountantContactEmailAddress;

@@ -1,9 +1,5 @@
-using AccountApplication.Bill;
 using AccountApplication.Helper;
 using AccountApplication.Model;
-using AccountApplication.Model.Common;
-using AccountApplication.Model.enums;
-using AccountApplication.Model.Manager;
 using System;
 using System.IO;
 using System.Text.RegularExpressions;

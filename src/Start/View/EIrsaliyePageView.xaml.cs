@@ -1,22 +1,24 @@
 using System.Windows;
 using System.Windows.Controls;
-using AccountApplication.Bill;
 using AccountApplication.Helper;
 using AccountApplication.Model;
-using AccountApplication.Model.Common;
-using AccountApplication.Model.Manager;
-using AccountApplication.Model.enums;
+using AccountApplication.Start.ViewModel;
 
 namespace AccountApplication.Start.View
 {
 	public partial class EIrsaliyePageView : UserControl
 	{
-        /// <summary>
-        /// Only loads the XAML layout, which holds an empty grid.
-        /// </summary>
         public EIrsaliyePageView()
 		{
 			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Runs the page's LoadCommand each time the view is shown.
+		/// </summary>
+		private void OnLoaded(object sender, RoutedEventArgs e)
+		{
+			((EIrsaliyePageViewModel)DataContext).LoadCommand.Execute(null);
 		}
 
 	}

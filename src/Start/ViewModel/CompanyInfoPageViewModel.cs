@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
-using AccountApplication.UIHelper;
 using System.Globalization;
 
 namespace AccountApplication.Start.ViewModel

@@ -131,6 +131,7 @@ namespace AccountApplication.Start.ViewModel
                 //Set IsCurrentPage true on new page
                 if (_currentPage != null)
                     _currentPage.IsCurrentPage = true;
+                _currentPage?.OnLoad();
 
                 OnPropertyChanged("CurrentPage");
                 OnPropertyChanged("IsOnLastPage");

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace AccountApplication
+{
+    public partial class App : Application
+    {
+    }
+}
