@@ -212,10 +212,7 @@ namespace tr.gov.tubitak.uekae.esya.api.xmlsignature
                     properties = Dsig.Child((XmlElement)node, Dsig.XadesNs, "QualifyingProperties");
             if (properties == null)
             {
-                properties = Dsig.Add(Dsig.Add(element, Dsig.Name(element, "Object"), Dsig.Ns), "xades:QualifyingProperties", Dsig.XadesNs);
-                properties.SetAttribute("xmlns:xades", Dsig.XadesNs);
-                if (element.HasAttribute("Id"))
-                    properties.SetAttribute("Target", "#" + element.GetAttribute("Id"));
+                properties = Dsig.AddQualifyingProperties(element);
             }
             XmlElement unsigned = Dsig.Child(properties, Dsig.XadesNs, "UnsignedProperties")
                 ?? Dsig.Add(properties, Dsig.Name(properties, "UnsignedProperties"), Dsig.XadesNs);
@@ -244,6 +241,19 @@ namespace tr.gov.tubitak.uekae.esya.api.xmlsignature
                 child.InnerText = text;
             parent.AppendChild(child);
             return child;
+        }
+
+        /// <summary>
+        /// A new ds:Object of the signature holding xades:QualifyingProperties that target it, when
+        /// it has an Id.
+        /// </summary>
+        internal static XmlElement AddQualifyingProperties(XmlElement signature)
+        {
+            XmlElement properties = Add(Add(signature, Name(signature, "Object"), Ns), "xades:QualifyingProperties", XadesNs);
+            properties.SetAttribute("xmlns:xades", XadesNs);
+            if (signature.HasAttribute("Id"))
+                properties.SetAttribute("Target", "#" + signature.GetAttribute("Id"));
+            return properties;
         }
 
         internal static XmlElement Child(XmlElement parent, string ns, string localName)

@@ -181,9 +181,7 @@ namespace tr.gov.tubitak.uekae.esya.api.xmlsignature.model.xades
         /// <summary>Writes the ds:Object holding these properties; the SignedProperties get the given Id.</summary>
         internal void writeTo(XmlElement signature, string signedPropertiesId)
         {
-            XmlElement properties = Dsig.Add(Dsig.Add(signature, "ds:Object", Dsig.Ns), "xades:QualifyingProperties", Dsig.XadesNs);
-            properties.SetAttribute("xmlns:xades", Dsig.XadesNs);
-            properties.SetAttribute("Target", "#" + signature.GetAttribute("Id"));
+            XmlElement properties = Dsig.AddQualifyingProperties(signature);
             XmlElement signedProperties = Dsig.Add(properties, "xades:SignedProperties", Dsig.XadesNs);
             signedProperties.SetAttribute("Id", signedPropertiesId);
             XmlElement signatureProperties = Dsig.Add(signedProperties, "xades:SignedSignatureProperties", Dsig.XadesNs);

@@ -48,7 +48,8 @@ namespace AccountApplication.Tests
             Assert.Throws<CryptographicException>(() => OpenCard().login("000000"));
         }
 
-        private static IBaseSmartCard OpenCard()
+        /// <summary>A session on the sample card, not logged in yet.</summary>
+        internal static IBaseSmartCard OpenCard()
         {
             var card = new P11SmartCard(CardType.UNKNOWN);
             card.openSession(new SmartCard(CardType.UNKNOWN).getTokenPresentSlotList()[0]);

@@ -155,8 +155,7 @@ namespace AccountApplication.Tests
             var command = new SignUserAccountCommand { UserAccountId = id, GenerateGb = true, GeneratePk = true };
             byte[] zip = Convert.FromBase64String(ManagementService.Post("v1/approve/signuseraccount", JsonConvert.SerializeObject(command), token));
 
-            IBaseSmartCard card = new P11SmartCard(CardType.AKIS);
-            card.openSession(new SmartCard(CardType.AKIS).getTokenPresentSlotList()[0]);
+            IBaseSmartCard card = SigningTests.OpenCard();
             var certificate = new ECertificate(card.getSignatureCertificates().First());
             card.login("123456");
             BaseSigner signer = card.getSigner(certificate, Algorithms.SIGNATURE_RSA_SHA256);
