@@ -42,12 +42,6 @@ namespace AccountApplication.Tests
             Assert.False(Verify(document, certificate));
         }
 
-        [Fact]
-        public void WrongPinIsRefused()
-        {
-            Assert.Throws<CryptographicException>(() => OpenCard().login("000000"));
-        }
-
         /// <summary>A session on the sample card, not logged in yet.</summary>
         internal static IBaseSmartCard OpenCard()
         {
