@@ -31,16 +31,17 @@ namespace AccountApplication.Manager
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                mutex = new Mutex(true, "DalsaNor");
+                // Another process may create the mutex between the failed open and this call;
+                // then ownership is not granted here and is waited for.
+                bool createdNew;
+                mutex = new Mutex(true, "DalsaNor", out createdNew);
+                if (!createdNew)
+                    mutex.WaitOne();
             }
-            catch (AbandonedMutexException abandonedMutexException)
+            catch (AbandonedMutexException)
             {
-                // This path is reached when the previous holder exited without releasing.
-                if (abandonedMutexException.Mutex != null)
-                    abandonedMutexException.Mutex.ReleaseMutex();
-
-                mutex = Mutex.OpenExisting("DalsaNor");
-                mutex.WaitOne();
+                // This path is reached when the previous holder exited without releasing. The wait
+                // that threw has still given this thread ownership, so it is kept as it is.
             }
 
             signer = new CounterSigner();
@@ -73,6 +74,7 @@ namespace AccountApplication.Manager
             {
                 signer.Dispose();
                 mutex.ReleaseMutex();
+                mutex.Dispose();
             }
 
             disposed = true;

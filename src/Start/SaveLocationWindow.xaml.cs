@@ -44,9 +44,9 @@ namespace AccountApplication.Start
         private bool IsValidFilename(string testName)
         {
 
-            // The invalid path characters are escaped into one character class, so any single
-            // occurrence rejects the name.
-            Regex _invalidRegEx = new Regex(string.Format("[{0}]", Regex.Escape(new String(System.IO.Path.GetInvalidPathChars()))));
+            // The characters invalid in a file name (separators, colon, wildcards among them) are
+            // escaped into one character class, so any single occurrence rejects the name.
+            Regex _invalidRegEx = new Regex(string.Format("[{0}]", Regex.Escape(new String(System.IO.Path.GetInvalidFileNameChars()))));
             if (_invalidRegEx.IsMatch(testName))
             {
                 return false;

@@ -4,6 +4,7 @@ using System.IO.Compression;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 using System.Text;
+using System.Threading;
 using System.Xml;
 
 using tr.gov.tubitak.uekae.esya.api.asn.x509;
@@ -40,6 +41,28 @@ namespace AccountApplication.Tests
             value[0] ^= 1;
             signatureValue.InnerText = Convert.ToBase64String(value);
             Assert.False(Verify(document, certificate));
+        }
+
+        [Fact]
+        public void SignFileTakesOverTheLockOfAHolderThatExitedWithoutReleasing()
+        {
+            Mutex abandoned = null;
+            var holder = new Thread(() => (abandoned = new Mutex(false, "DalsaNor")).WaitOne());
+            holder.Start();
+            holder.Join();
+            IBaseSmartCard card = OpenCard();
+            card.login("123456");
+            var certificate = new ECertificate(card.getSignatureCertificates()[0]);
+
+            ServiceManager.SignFile(Zip(Application), "oa:ApplicationArea/oa:Signature", certificate,
+                card.getSigner(certificate, Algorithms.SIGNATURE_RSA_SHA256));
+
+            bool free = false;
+            var next = new Thread(() => { var mutex = Mutex.OpenExisting("DalsaNor"); free = mutex.WaitOne(0); if (free) mutex.ReleaseMutex(); });
+            next.Start();
+            next.Join();
+            Assert.True(free);
+            GC.KeepAlive(abandoned);
         }
 
         /// <summary>A session on the sample card, not logged in yet.</summary>

@@ -206,8 +206,8 @@ namespace AccountApplication.Start.ViewModel
                 if (AccountApplication.EFaturaSelected)
                 {
                     // Finds the first customer application whose ApplicationId equals the EFatura
-                    // enum value. If no entry is found, the status update is skipped, but the
-                    // blocks below still read entry.Id.
+                    // enum value. If no entry is found, the status update and the account
+                    // applications that would link to it are skipped.
                     var entry = AccountApplication.CustomerApplications.Find((CustomerApplicationModel u) => u.ApplicationId == (int)ApplicationType.EFatura);
                     if (entry != null)
                     {
@@ -220,7 +220,7 @@ namespace AccountApplication.Start.ViewModel
                     // service. After the add call, the deserialized response replaces the local
                     // object. That makes the check false on a later Load, so the same record is
                     // not posted twice.
-                    if (AccountApplication.InvoiceApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.InvoiceApplication.Id == Guid.Empty)
                     {
                         AccountApplication.InvoiceApplication.CustomerApplicationId = entry.Id;
                         AccountApplication.InvoiceApplication.CustomerId = AccountApplication.CustomerWithDetail.UniqueId;
@@ -234,7 +234,7 @@ namespace AccountApplication.Start.ViewModel
                         AccountApplication.InvoiceApplication = JsonConvert.DeserializeObject<EFaturaAccountApplicationViewModel>(text);
                     }
 
-                    if (AccountApplication.InvoiceArchiveApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.InvoiceArchiveApplication.Id == Guid.Empty)
                     {
                         AccountApplication.InvoiceArchiveApplication.CustomerApplicationId = entry.Id;
                         AccountApplication.InvoiceArchiveApplication.CustomerId = AccountApplication.CustomerWithDetail.UniqueId;
@@ -284,7 +284,7 @@ namespace AccountApplication.Start.ViewModel
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
                    
-                    if (AccountApplication.EArchiveApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.EArchiveApplication.Id == Guid.Empty)
                     {
                         AccountApplication.EArchiveApplication.CustomerApplicationId = entry.Id;
                         AccountApplication.EArchiveApplication.ApplicationDate = AccountApplication.ArchiveStartDate;
@@ -295,7 +295,7 @@ namespace AccountApplication.Start.ViewModel
                         AccountApplication.EArchiveApplication = JsonConvert.DeserializeObject<EFaturaAccountApplicationViewModel>(text);
                     }
 
-                    if (AccountApplication.EArchiveArchiveApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.EArchiveArchiveApplication.Id == Guid.Empty)
                     {
                         AccountApplication.EArchiveArchiveApplication.CustomerApplicationId = entry.Id;
                         AccountApplication.EArchiveArchiveApplication.ApplicationDate = AccountApplication.ArchiveStartDate;
@@ -425,8 +425,8 @@ namespace AccountApplication.Start.ViewModel
                     }
 
                     // Accountants with Id 0 are posted as new records with Status 1 and the
-                    // current customer's UniqueId. The response is not read back, so their local
-                    // Id stays 0. Running Load again posts them as new once more.
+                    // current customer's UniqueId. The response is read back into the item, with
+                    // its phone type as a code again, so running Load again updates them instead.
                     foreach (EDefterCustomerAccountantModel item in AccountApplication.AccountantList)
                     {
                         if (item.Id == 0)
@@ -454,11 +454,17 @@ namespace AccountApplication.Start.ViewModel
                             });
                             
                             text = ManagementService.Post("v1/approve/addedeftercustomeraccountant", value, AccountApplication.Token);
+                            JsonConvert.PopulateObject(text, item);
+                            item.AccountantContactPhoneNumberDescription = item.AccountantContactPhoneNumberDescription.PhoneTypeConverter(false);
                         }
                         else
                         {
+                            // The label goes out in the body only; the item keeps its code, so a
+                            // later Load converts the code again and not the label.
                             item.AccountantContactPhoneNumberDescription = item.AccountantContactPhoneNumberDescription.PhoneTypeConverter(true);
-                            text = ManagementService.Post("v1/approve/updateedeftercustomeraccountant", JsonConvert.SerializeObject(item), AccountApplication.Token);
+                            value = JsonConvert.SerializeObject(item);
+                            item.AccountantContactPhoneNumberDescription = item.AccountantContactPhoneNumberDescription.PhoneTypeConverter(false);
+                            text = ManagementService.Post("v1/approve/updateedeftercustomeraccountant", value, AccountApplication.Token);
                         }
                     }
 
@@ -485,7 +491,7 @@ namespace AccountApplication.Start.ViewModel
                         entry.Status = 8;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
-                    if (AccountApplication.DespatchApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.DespatchApplication.Id == Guid.Empty)
                     {
                         AccountApplication.DespatchApplication.CustomerApplicationId = entry.Id;
                         AccountApplication.DespatchApplication.ApplicationDate = AccountApplication.DespatchStartDate;
@@ -496,7 +502,7 @@ namespace AccountApplication.Start.ViewModel
                         AccountApplication.DespatchApplication = JsonConvert.DeserializeObject<EFaturaAccountApplicationViewModel>(text);
                     }
 
-                    if (AccountApplication.DespatchArchiveApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.DespatchArchiveApplication.Id == Guid.Empty)
                     {
                         AccountApplication.DespatchArchiveApplication.CustomerApplicationId = entry.Id;
                         AccountApplication.DespatchArchiveApplication.ApplicationDate = AccountApplication.DespatchStartDate;
@@ -554,7 +560,7 @@ namespace AccountApplication.Start.ViewModel
                         entry.Status = 8;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
-                    if (AccountApplication.ETicketApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.ETicketApplication.Id == Guid.Empty)
                     {
                         AccountApplication.ETicketApplication.CustomerApplicationId = entry.Id;
                         AccountApplication.ETicketApplication.ApplicationDate = AccountApplication.TicketStartDate;
@@ -589,7 +595,7 @@ namespace AccountApplication.Start.ViewModel
                         entry.Status = 8;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
-                    if (AccountApplication.ESMMApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.ESMMApplication.Id == Guid.Empty)
                     {
                         AccountApplication.ESMMApplication.CustomerApplicationId = entry.Id;
 
@@ -601,7 +607,7 @@ namespace AccountApplication.Start.ViewModel
                         AccountApplication.ESMMApplication = JsonConvert.DeserializeObject<EFaturaAccountApplicationViewModel>(text);
                     }
 
-                    if (AccountApplication.ESMMArchiveApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.ESMMArchiveApplication.Id == Guid.Empty)
                     {
                         AccountApplication.ESMMArchiveApplication.CustomerApplicationId = entry.Id;
                         AccountApplication.ESMMArchiveApplication.ApplicationDate = AccountApplication.SMMStartDate;
@@ -636,7 +642,7 @@ namespace AccountApplication.Start.ViewModel
                         entry.Status = 8;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
-                    if (AccountApplication.EMMApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.EMMApplication.Id == Guid.Empty)
                     {
                         AccountApplication.EMMApplication.CustomerApplicationId = entry.Id;
 
@@ -648,7 +654,7 @@ namespace AccountApplication.Start.ViewModel
                         AccountApplication.EMMApplication = JsonConvert.DeserializeObject<EFaturaAccountApplicationViewModel>(text);
                     }
 
-                    if (AccountApplication.EMMArchiveApplication.Id == Guid.Empty)
+                    if (entry != null && AccountApplication.EMMArchiveApplication.Id == Guid.Empty)
                     {
                         AccountApplication.EMMArchiveApplication.CustomerApplicationId = entry.Id;
                         AccountApplication.EMMArchiveApplication.ApplicationDate = AccountApplication.MMStartDate;

@@ -233,8 +233,11 @@ namespace AccountApplication.Start.ViewModel
                 catch (System.Net.WebException webex)
                 {
                     // The body and correlation id are read from the error response so the user can
-                    // quote them. A WebException with no response throws here, and the outer
-                    // handler reports it as a PIN error.
+                    // quote them. A WebException with no response, such as a connection failure,
+                    // shows its own message.
+                    if (webex.Response == null)
+                        MessageBox.Show("Hata: " + webex.Message);
+                    else
                     using (var httpResponse = (System.Net.HttpWebResponse)webex.Response)
                     {
                         using (var data = httpResponse.GetResponseStream())
@@ -253,10 +256,10 @@ namespace AccountApplication.Start.ViewModel
                 AccountApplication.Identifier = AccountApplication.SelectedCetrificate.Cer.getSubject().getSerialNumberAttribute();
                 OnPropertyChanged("Identifier");
                 // The page becomes valid only when the serial number on the certificate equals the
-                // customer's identifier. On a mismatch, IsLoginCertificate keeps its earlier
-                // value.
+                // customer's identifier. A mismatch clears an earlier successful login.
                 if (AccountApplication.CustomerWithDetail.Identifier != AccountApplication.Identifier)
                 {
+                    IsLoginCertificate = false;
                     Message = "Mali mühürün " + AccountApplication.Identifier + " - " + AccountApplication.SelectedCetrificate.Cer.getSubject().getCommonNameAttribute() + " VKN/TCKN'si " + AccountApplication.CustomerWithDetail.Identifier + " - " + AccountApplication.CustomerWithDetail.Name + " ile uyuşmuyor.";
                 }
                 else

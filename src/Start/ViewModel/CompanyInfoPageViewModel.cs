@@ -10,6 +10,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace AccountApplication.Start.ViewModel
 {
@@ -255,7 +256,7 @@ namespace AccountApplication.Start.ViewModel
                     AccountApplication.TaxOffice = model.TaxOffice;
                     OnPropertyChanged("TaxOffice");
 
-                    AccountApplication.WebSite = model.WebSite.Substring(7);
+                    AccountApplication.WebSite = model.WebSite == null ? null : Regex.Replace(model.WebSite, "^https?://", "");
                     OnPropertyChanged("WebSite");
 
                     AccountApplication.RegisterNumber = model.RegisterNumber;

@@ -84,6 +84,7 @@ namespace AccountApplication.Start.ViewModel
             {
                 this.AccountApplication.EArsivSelected = value;
                 OnPropertyChanged("EArsivSelected");
+                OnPropertyChanged("EArsivNotSelected");
             }
         }
 

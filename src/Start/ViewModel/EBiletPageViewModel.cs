@@ -28,12 +28,12 @@ namespace AccountApplication.Start.ViewModel
             {
                 AccountApplication.EBiletSelected = value;
                 OnPropertyChanged("EBiletSelected");
+                OnPropertyChanged("EBiletNotSelected");
             }
         }
 
         /// <summary>
-        /// Computed from the model but never raised by OnPropertyChanged, so bindings to it are not
-        /// notified when EBiletSelected changes.
+        /// Computed from the model and raised together with EBiletSelected.
         /// </summary>
         public bool EBiletNotSelected
         {
@@ -131,11 +131,11 @@ namespace AccountApplication.Start.ViewModel
             MaxLengthValidator maxLengthValidator = new MaxLengthValidator();
 
             // When the service is not selected, the page always passes, whatever the fields hold.
+            // Message is cleared on every run. The failure returns above the date-range check
+            // leave it empty, so only the range failure shows text.
+            Message = "";
             if (EBiletSelected)
             {
-                // Message is cleared on every run. The failure returns above the date-range check
-                // leave it empty, so only the range failure shows text.
-                Message = "";
 
                 if (required.Validate(TicketPrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 {

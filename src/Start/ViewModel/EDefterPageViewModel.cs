@@ -39,11 +39,11 @@ namespace AccountApplication.Start.ViewModel
             var requiredValitator = new RequiredValidator();
             var telValidator = new TelephoneValidator();
             MaxLengthValidator maxLengthValidator = new MaxLengthValidator();
+            // Cleared first so an old date-order message does not stay up after the user
+            // corrects the dates.
+            Message = "";
             if (EDefterSelected)
             {
-                // Cleared first so an old date-order message does not stay up after the user
-                // corrects the dates.
-                Message = "";
                 if (requiredValitator.Validate(BusinessDescription, System.Globalization.CultureInfo.CurrentCulture) != ValidationResult.ValidResult) return false;
                 if (maxLengthValidator.Validate(BusinessDescription, System.Globalization.CultureInfo.CurrentCulture) != ValidationResult.ValidResult) return false;
                 if (requiredValitator.Validate(FaxNumber, System.Globalization.CultureInfo.CurrentCulture) != ValidationResult.ValidResult) return false;
@@ -177,15 +177,15 @@ namespace AccountApplication.Start.ViewModel
 
         public string FaxNumber { get { return AccountApplication.FaxNumber; } set { AccountApplication.FaxNumber = value; OnPropertyChanged("FaxNumber"); } }
 
-        public bool EDefterSelected { get { return AccountApplication.EDefterSelected; } set { AccountApplication.EDefterSelected = value; OnPropertyChanged("EDefterSelected"); } }
+        public bool EDefterSelected { get { return AccountApplication.EDefterSelected; } set { AccountApplication.EDefterSelected = value; OnPropertyChanged("EDefterSelected"); OnPropertyChanged("EDefterNotSelected"); } }
 
         public bool EDefterNotSelected { get { return !AccountApplication.EDefterSelected; } }
 
         /// <summary>
-        /// Read-only in practice: the setter discards the value, and the getter throws when the
-        /// model's LedgerStartDate has no value.
+        /// Read-only in practice: the setter discards the value. A missing date formats as an empty
+        /// string, so the required check in IsValid rejects the page.
         /// </summary>
-        public DateTime LedgerStartDate { get { return AccountApplication.LedgerStartDate.Value; } set { } }
+        public DateTime? LedgerStartDate { get { return AccountApplication.LedgerStartDate; } set { } }
 
         public DateTime IncorporationDate { get { return AccountApplication.IncorporationDate; } set { AccountApplication.IncorporationDate = value; OnPropertyChanged("IncorporationDate"); } }
 

@@ -199,12 +199,12 @@ namespace AccountApplication.Start.ViewModel
             {
                 AccountApplication.EFaturaSelected = value;
                 OnPropertyChanged("EFaturaSelected");
+                OnPropertyChanged("EFaturaNotSelected");
             }
         }
 
         /// <summary>
-        /// This is derived from EFaturaSelected and raises no change notification of its own, so
-        /// bindings to it do not update when the selection changes.
+        /// This is derived from EFaturaSelected, and its change is raised by that setter.
         /// </summary>
         public Boolean EFaturaNotSelected
         {

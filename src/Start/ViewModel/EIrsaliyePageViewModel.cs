@@ -81,6 +81,7 @@ namespace AccountApplication.Start.ViewModel
             {
                 AccountApplication.EIrsaliyeSelected = value;
                 OnPropertyChanged("EIrsaliyeSelected");
+                OnPropertyChanged("EIrsaliyeNotSelected");
             }
         }
 
@@ -158,9 +159,9 @@ namespace AccountApplication.Start.ViewModel
             MaxLengthValidator maxLengthValidator = new MaxLengthValidator();
             // ReceiptPrefix and the sender and receiver boxes are not checked. An unselected
             // service always passes.
+            Message = "";
             if (EIrsaliyeSelected)
             {
-                Message = "";
                 // The checks run in a fixed order and stop at the first failure. Only the
                 // date-range failure sets Message, so the other failures leave it empty.
                 if (required.Validate(DespatchPrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)

@@ -27,6 +27,7 @@ namespace AccountApplication.Start.ViewModel
             {
                 AccountApplication.EMMSelected = value;
                 OnPropertyChanged("EMMSelected");
+                OnPropertyChanged("EMMNotSelected");
             }
         }
 
@@ -120,11 +121,11 @@ namespace AccountApplication.Start.ViewModel
             MaxLengthValidator maxLengthValidator = new MaxLengthValidator();
 
             // An unselected service is always valid, even when its fields are empty.
+            // Message is cleared at the start so a stale error disappears once the fields are
+            // fixed.
+            Message = "";
             if (EMMSelected)
             {
-                // Message is cleared at the start so a stale error disappears once the fields are
-                // fixed.
-                Message = "";
                 // The checks stop at the first failure. The message combines the field name with
                 // the validator's ErrorContent.
                 var result = required.Validate(EMMPrefix, CultureInfo.CurrentCulture);

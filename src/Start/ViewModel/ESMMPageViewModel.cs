@@ -27,12 +27,12 @@ namespace AccountApplication.Start.ViewModel
             {
                 AccountApplication.ESMMSelected = value;
                 OnPropertyChanged("ESMMSelected");
+                OnPropertyChanged("ESMMNotSelected");
             }
         }
 
         /// <summary>
-        /// This has no change notification of its own and stays stale in the UI until something
-        /// else raises it.
+        /// Its change is raised by the ESMMSelected setter.
         /// </summary>
         public bool ESMMNotSelected
         {
@@ -122,11 +122,11 @@ namespace AccountApplication.Start.ViewModel
             MaxLengthValidator maxLengthValidator = new MaxLengthValidator();
 
             // When the service is unselected, validation passes without looking at any field.
+            // Message is reset before checking, so an earlier error does not stay on screen
+            // after a later pass.
+            Message = "";
             if (ESMMSelected)
             {
-                // Message is reset before checking, so an earlier error does not stay on screen
-                // after a later pass.
-                Message = "";
                 // Each failure puts the property name in front of the validator's ErrorContent, so
                 // the user can see which field failed.
                 var result = required.Validate(ESMMPrefix, CultureInfo.CurrentCulture);

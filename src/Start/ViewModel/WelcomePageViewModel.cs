@@ -65,10 +65,12 @@ namespace AccountApplication.Start.ViewModel
             catch (NotificationException ex)
             {
                 MessageBox.Show(ex.Message);
-                // A rejected sign-in clears the stored credentials so a later page never sees a
-                // half-valid pair.
-                AccountApplication.UserName = string.Empty;
+                // A rejected sign-in clears the stored credentials and the sign-in flag so a later
+                // page never sees a half-valid pair; the name is cleared through UserName so the
+                // view shows it too.
+                UserName = string.Empty;
                 AccountApplication.Password = string.Empty;
+                IsLogin = false;
                 return;
             }
 
@@ -83,7 +85,7 @@ namespace AccountApplication.Start.ViewModel
             else
             {
                 MessageBox.Show("Kullanıcı Adı/Şifre Bulunmadı.");
-                AccountApplication.UserName = string.Empty;
+                UserName = string.Empty;
                 AccountApplication.Password = string.Empty;
                 IsLogin = false;
             }
