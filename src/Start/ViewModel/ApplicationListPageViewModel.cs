@@ -425,10 +425,12 @@ namespace AccountApplication.Start.ViewModel
                     }
 
                     // Accountants with Id 0 are posted as new records with Status 1 and the
-                    // current customer's UniqueId. The response is read back into the item, with
-                    // its phone type as a code again, so running Load again updates them instead.
+                    // current customer's UniqueId. The response is read back into the item, so
+                    // running Load again updates them instead.
                     foreach (EDefterCustomerAccountantModel item in AccountApplication.AccountantList)
                     {
+                        // The service takes the phone type as a label; the item keeps its code.
+                        string phoneType = item.AccountantContactPhoneNumberDescription;
                         if (item.Id == 0)
                         {
                             value = JsonConvert.SerializeObject(new EDefterCustomerAccountantModel {
@@ -455,15 +457,13 @@ namespace AccountApplication.Start.ViewModel
                             
                             text = ManagementService.Post("v1/approve/addedeftercustomeraccountant", value, AccountApplication.Token);
                             JsonConvert.PopulateObject(text, item);
-                            item.AccountantContactPhoneNumberDescription = item.AccountantContactPhoneNumberDescription.PhoneTypeConverter(false);
+                            item.AccountantContactPhoneNumberDescription = phoneType;
                         }
                         else
                         {
-                            // The label goes out in the body only; the item keeps its code, so a
-                            // later Load converts the code again and not the label.
-                            item.AccountantContactPhoneNumberDescription = item.AccountantContactPhoneNumberDescription.PhoneTypeConverter(true);
+                            item.AccountantContactPhoneNumberDescription = phoneType.PhoneTypeConverter(true);
                             value = JsonConvert.SerializeObject(item);
-                            item.AccountantContactPhoneNumberDescription = item.AccountantContactPhoneNumberDescription.PhoneTypeConverter(false);
+                            item.AccountantContactPhoneNumberDescription = phoneType;
                             text = ManagementService.Post("v1/approve/updateedeftercustomeraccountant", value, AccountApplication.Token);
                         }
                     }
