@@ -2,6 +2,7 @@ using System;
 using System.Windows.Controls;
 using System.Globalization;
 using System.Linq;
+using AccountApplication.Enums;
 using AccountApplication.Model;
 
 namespace AccountApplication.Start.ViewModel
@@ -152,7 +153,7 @@ namespace AccountApplication.Start.ViewModel
         {
             get
             {
-                return AccountApplication.CustomerApplications.Count(e=>e.Status == 1 || e.Status == 3 || e.Status == 6) > 0;
+                return AccountApplication.CustomerApplications.Count(e => e.Status == (int)CustomerApplicationStatus.ActWaiting || e.Status == (int)CustomerApplicationStatus.ActFailed || e.Status == 6) > 0;
             }
         }
     }

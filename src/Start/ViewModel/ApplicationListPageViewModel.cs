@@ -153,7 +153,7 @@ namespace AccountApplication.Start.ViewModel
                     // An existing detail is sent as an update only when at least one customer
                     // application has status 1, 3, 6 or 8. If none does, the changed fields are
                     // applied locally but never posted.
-                    if (AccountApplication.CustomerApplications.Count(e => e.Status == 1 || e.Status == 3 || e.Status == 6 || e.Status == 8) > 0)
+                    if (AccountApplication.CustomerApplications.Count(e => e.Status == (int)CustomerApplicationStatus.ActWaiting || e.Status == (int)CustomerApplicationStatus.ActFailed || e.Status == 6 || e.Status == (int)CustomerApplicationStatus.ActCallbackWaiting) > 0)
                         text = ManagementService.Post("v1/approve/updateefaturacustomerdetail", value, AccountApplication.Token);
                 }
 
@@ -192,7 +192,7 @@ namespace AccountApplication.Start.ViewModel
                 }
                 else
                 {
-                    if (AccountApplication.CustomerApplications.Count(e => e.Status == 1 || e.Status == 3 || e.Status == 6 || e.Status == 8) > 0)
+                    if (AccountApplication.CustomerApplications.Count(e => e.Status == (int)CustomerApplicationStatus.ActWaiting || e.Status == (int)CustomerApplicationStatus.ActFailed || e.Status == 6 || e.Status == (int)CustomerApplicationStatus.ActCallbackWaiting) > 0)
                         text = ManagementService.Post("v1/approve/updatecustomerdetail", value, AccountApplication.Token);
                 }
 
@@ -208,11 +208,11 @@ namespace AccountApplication.Start.ViewModel
                     // Finds the first customer application whose ApplicationId equals the EFatura
                     // enum value. If no entry is found, the status update and the account
                     // applications that would link to it are skipped.
-                    var entry = AccountApplication.CustomerApplications.Find((CustomerApplicationModel u) => u.ApplicationId == (int)ApplicationType.EFatura);
+                    var entry = AccountApplication.CustomerApplications.Find(u => u.ApplicationId == (int)ApplicationType.EFatura);
                     if (entry != null)
                     {
                         entry.ActivationDate = AccountApplication.InvoiceStartDate;
-                        entry.Status = 8;
+                        entry.Status = (byte)CustomerApplicationStatus.ActCallbackWaiting;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
 
@@ -276,11 +276,11 @@ namespace AccountApplication.Start.ViewModel
                 if (AccountApplication.EArsivSelected)
                 {
 
-                    var entry = AccountApplication.CustomerApplications.Find((CustomerApplicationModel u) => u.ApplicationId == (int)ApplicationType.EArsiv);
+                    var entry = AccountApplication.CustomerApplications.Find(u => u.ApplicationId == (int)ApplicationType.EArsiv);
                     if (entry != null)
                     {
                         entry.ActivationDate = AccountApplication.ArchiveStartDate;
-                        entry.Status = 8;
+                        entry.Status = (byte)CustomerApplicationStatus.ActCallbackWaiting;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
                    
@@ -469,11 +469,11 @@ namespace AccountApplication.Start.ViewModel
                     }
 
                     {
-                        var entry = AccountApplication.CustomerApplications.Find((CustomerApplicationModel u) => u.ApplicationId == (int)ApplicationType.EDefter);
+                        var entry = AccountApplication.CustomerApplications.Find(u => u.ApplicationId == (int)ApplicationType.EDefter);
                         if (entry != null)
                         {
                             entry.ActivationDate = AccountApplication.LedgerStartDate;
-                            entry.Status = 8;
+                            entry.Status = (byte)CustomerApplicationStatus.ActCallbackWaiting;
                             text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                         }
                     }
@@ -484,11 +484,11 @@ namespace AccountApplication.Start.ViewModel
                 #region EIrsaliye Trafik
                 if (AccountApplication.EIrsaliyeSelected)
                 {
-                    var entry = AccountApplication.CustomerApplications.Find((CustomerApplicationModel u) => u.ApplicationId == (int)ApplicationType.EIrsaliye);
+                    var entry = AccountApplication.CustomerApplications.Find(u => u.ApplicationId == (int)ApplicationType.EIrsaliye);
                     if (entry != null)
                     {
                         entry.ActivationDate = AccountApplication.DespatchStartDate;
-                        entry.Status = 8;
+                        entry.Status = (byte)CustomerApplicationStatus.ActCallbackWaiting;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
                     if (entry != null && AccountApplication.DespatchApplication.Id == Guid.Empty)
@@ -553,11 +553,11 @@ namespace AccountApplication.Start.ViewModel
                 // service setting.
                 if (AccountApplication.EBiletSelected)
                 {
-                    var entry = AccountApplication.CustomerApplications.Find((CustomerApplicationModel u) => u.ApplicationId == (int)ApplicationType.EBilet);
+                    var entry = AccountApplication.CustomerApplications.Find(u => u.ApplicationId == (int)ApplicationType.EBilet);
                     if (entry != null)
                     {
                         entry.ActivationDate = AccountApplication.TicketStartDate;
-                        entry.Status = 8;
+                        entry.Status = (byte)CustomerApplicationStatus.ActCallbackWaiting;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
                     if (entry != null && AccountApplication.ETicketApplication.Id == Guid.Empty)
@@ -588,11 +588,11 @@ namespace AccountApplication.Start.ViewModel
                 #region ESMM Trafik
                 if (AccountApplication.ESMMSelected)
                 {
-                    var entry = AccountApplication.CustomerApplications.Find((CustomerApplicationModel u) => u.ApplicationId == (int)ApplicationType.ESMM);
+                    var entry = AccountApplication.CustomerApplications.Find(u => u.ApplicationId == (int)ApplicationType.ESMM);
                     if (entry != null)
                     {
                         entry.ActivationDate = AccountApplication.SMMStartDate;
-                        entry.Status = 8;
+                        entry.Status = (byte)CustomerApplicationStatus.ActCallbackWaiting;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
                     if (entry != null && AccountApplication.ESMMApplication.Id == Guid.Empty)
@@ -635,11 +635,11 @@ namespace AccountApplication.Start.ViewModel
                 #region EMM Trafik
                 if (AccountApplication.EMMSelected)
                 {
-                    var entry = AccountApplication.CustomerApplications.Find((CustomerApplicationModel u) => u.ApplicationId == (int)ApplicationType.EMM);
+                    var entry = AccountApplication.CustomerApplications.Find(u => u.ApplicationId == (int)ApplicationType.EMM);
                     if (entry != null)
                     {
                         entry.ActivationDate = AccountApplication.MMStartDate;
-                        entry.Status = 8;
+                        entry.Status = (byte)CustomerApplicationStatus.ActCallbackWaiting;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(entry), AccountApplication.Token);
                     }
                     if (entry != null && AccountApplication.EMMApplication.Id == Guid.Empty)
@@ -684,7 +684,7 @@ namespace AccountApplication.Start.ViewModel
                 // account applications with IsCreateOperation false, linked to that entry's Id.
                 // Because a selected service's block above has already filled in the Ids, those
                 // are skipped here.
-                var list = AccountApplication.CustomerApplications.Where(e => e.Status == 9 || e.Status == 4 || e.Status == 7);
+                var list = AccountApplication.CustomerApplications.Where(e => e.Status == (int)CustomerApplicationStatus.DeactCallbackWaiting || e.Status == (int)CustomerApplicationStatus.DeactWaiting || e.Status == (int)CustomerApplicationStatus.DeactFailed);
                 if (list.Count() > 0)
                 {
                     foreach (CustomerApplicationModel item in list)
@@ -827,7 +827,7 @@ namespace AccountApplication.Start.ViewModel
 
                         // Every matched entry ends in status 9, including those already at 9. They
                         // are posted again on each Load.
-                        item.Status = 9;
+                        item.Status = (byte)CustomerApplicationStatus.DeactCallbackWaiting;
                         text = ManagementService.Post("v1/approve/updatecustomerapplication", JsonConvert.SerializeObject(item), AccountApplication.Token);
 
                     }

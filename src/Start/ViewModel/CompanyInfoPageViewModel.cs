@@ -333,47 +333,47 @@ namespace AccountApplication.Start.ViewModel
                     List<SimplePrefixModel> items = JsonConvert.DeserializeObject<List<SimplePrefixModel>>(result);
                     if (items.Count > 0)
                     {
-                        SimplePrefixModel Invoice = items.Find(e => e.IsDefault && e.Type == 1);
+                        SimplePrefixModel Invoice = items.Find(e => e.IsDefault && e.Type == (int)PrefixTypeEnum.Fatura);
                         if (Invoice != null)
                         {
                             AccountApplication.InvoicePrefix = Invoice;
                             OnPropertyChanged("InvoicePrefix");
                         }
 
-                        SimplePrefixModel Earchive = items.Find(e => e.IsDefault && e.Type == 2);
+                        SimplePrefixModel Earchive = items.Find(e => e.IsDefault && e.Type == (int)PrefixTypeEnum.Earchive);
                         if (Earchive != null)
                         {
                             AccountApplication.EarchivePrefix = Earchive;
                             OnPropertyChanged("EarchivePrefix");
                         }
 
-                        SimplePrefixModel EarchiveInternetSales = items.Find(e => e.IsDefault && e.Type == 3);
+                        SimplePrefixModel EarchiveInternetSales = items.Find(e => e.IsDefault && e.Type == (int)PrefixTypeEnum.EarchiveInternetSales);
                         if (EarchiveInternetSales != null)
                         {
                             AccountApplication.EarchiveInternetSalesPrefix = EarchiveInternetSales;
                             OnPropertyChanged("EarchiveInternetSalesPrefix");
                         }
 
-                        SimplePrefixModel Despatch = items.Find(e => e.IsDefault && e.Type == 6);
+                        SimplePrefixModel Despatch = items.Find(e => e.IsDefault && e.Type == (int)PrefixTypeEnum.IRSALIYE);
                         if (Despatch != null)
                         {
                             AccountApplication.DespatchPrefix = Despatch;
                             OnPropertyChanged("DespatchPrefix");
                         }
 
-                        SimplePrefixModel Receipt = items.Find(e => e.IsDefault && e.Type == 7);
+                        SimplePrefixModel Receipt = items.Find(e => e.IsDefault && e.Type == (int)PrefixTypeEnum.MAKBUZ);
                         if (Receipt != null)
                         {
                             AccountApplication.ReceiptPrefix = Receipt;
                             OnPropertyChanged("ReceiptPrefix");
                         }
-                        SimplePrefixModel ESMM = items.Find(e => e.IsDefault && e.Type == 8);
+                        SimplePrefixModel ESMM = items.Find(e => e.IsDefault && e.Type == (int)PrefixTypeEnum.ESMM);
                         if (ESMM != null)
                         {
                             AccountApplication.ESMMPrefix = ESMM;
                             OnPropertyChanged("ESMMPrefix");
                         }
-                        SimplePrefixModel EMM = items.Find(e => e.IsDefault && e.Type == 9);
+                        SimplePrefixModel EMM = items.Find(e => e.IsDefault && e.Type == (int)PrefixTypeEnum.EMM);
                         if (EMM != null)
                         {
                             AccountApplication.EMMPrefix = EMM;
@@ -411,14 +411,14 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.ActFailed:
                                     case CustomerApplicationStatus.ActCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel invoice = items.Find(e => e.ApplicationType == 0 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel invoice = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EFatura && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (invoice != null)
                                         {
                                             AccountApplication.InvoiceApplication = invoice;
                                             OnPropertyChanged("InvoiceApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel invoiceArchive = items.Find(e => e.ApplicationType == 1 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel invoiceArchive = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EFaturaArchive && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (invoiceArchive != null)
                                         {
                                             AccountApplication.InvoiceArchiveApplication = invoiceArchive;
@@ -429,7 +429,7 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.DeactFailed:
                                     case CustomerApplicationStatus.DeactCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel invoiceDB = items.Find(e => e.ApplicationType == 0 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel invoiceDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EFatura && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (invoiceDB != null)
                                         {
                                             AccountApplication.InvoiceApplication = invoiceDB;
@@ -441,7 +441,7 @@ namespace AccountApplication.Start.ViewModel
                                             OnPropertyChanged("InvoiceApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel invoiceArchiveDB = items.Find(e => e.ApplicationType == 1 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel invoiceArchiveDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EFaturaArchive && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (invoiceArchiveDB != null)
                                         {
                                             AccountApplication.InvoiceArchiveApplication = invoiceArchiveDB;
@@ -466,14 +466,14 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.ActFailed:
                                     case CustomerApplicationStatus.ActCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel earchive = items.Find(e => e.ApplicationType == 2 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel earchive = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EArchive && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (earchive != null)
                                         {
                                             AccountApplication.EArchiveApplication = earchive;
                                             OnPropertyChanged("EArchiveApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel earchiveArchive = items.Find(e => e.ApplicationType == 3 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel earchiveArchive = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EArchiveArchive && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (earchiveArchive != null)
                                         {
                                             AccountApplication.EArchiveArchiveApplication = earchiveArchive;
@@ -484,7 +484,7 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.DeactFailed:
                                     case CustomerApplicationStatus.DeactCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel earchiveDB = items.Find(e => e.ApplicationType == 2 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel earchiveDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EArchive && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (earchiveDB != null)
                                         {
                                             AccountApplication.EArchiveApplication = earchiveDB;
@@ -496,7 +496,7 @@ namespace AccountApplication.Start.ViewModel
                                             OnPropertyChanged("EArchiveApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel earchiveArchiveDB = items.Find(e => e.ApplicationType == 3 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel earchiveArchiveDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EArchiveArchive && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (earchiveArchiveDB != null)
                                         {
                                             AccountApplication.EArchiveArchiveApplication = earchiveArchiveDB;
@@ -523,7 +523,7 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.ActFailed:
                                     case CustomerApplicationStatus.ActCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel eticket = items.Find(e => e.ApplicationType == 4 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel eticket = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.ETicket && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (eticket != null)
                                         {
                                             AccountApplication.ETicketApplication = eticket;
@@ -534,7 +534,7 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.DeactFailed:
                                     case CustomerApplicationStatus.DeactCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel eticketDB = items.Find(e => e.ApplicationType == 4 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel eticketDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.ETicket && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (eticketDB != null)
                                         {
                                             AccountApplication.ETicketApplication = eticketDB;
@@ -558,14 +558,14 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.ActFailed:
                                     case CustomerApplicationStatus.ActCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel despatch = items.Find(e => e.ApplicationType == 5 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel despatch = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.Despatch && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (despatch != null)
                                         {
                                             AccountApplication.DespatchApplication = despatch;
                                             OnPropertyChanged("DespatchApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel despatchArchive = items.Find(e => e.ApplicationType == 6 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel despatchArchive = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.DespatchArchive && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (despatchArchive != null)
                                         {
                                             AccountApplication.DespatchArchiveApplication = despatchArchive;
@@ -576,7 +576,7 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.DeactFailed:
                                     case CustomerApplicationStatus.DeactCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel despatchDB = items.Find(e => e.ApplicationType == 5 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel despatchDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.Despatch && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (despatchDB != null)
                                         {
 
@@ -589,7 +589,7 @@ namespace AccountApplication.Start.ViewModel
                                             OnPropertyChanged("DespatchApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel despatchArchiveDB = items.Find(e => e.ApplicationType == 6 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel despatchArchiveDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.DespatchArchive && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (despatchArchiveDB != null)
                                         {
                                             AccountApplication.DespatchArchiveApplication = despatchArchiveDB;
@@ -615,14 +615,14 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.ActFailed:
                                     case CustomerApplicationStatus.ActCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel ESMM = items.Find(e => e.ApplicationType == 8 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel ESMM = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.ESMM && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (ESMM != null)
                                         {
                                             AccountApplication.ESMMApplication = ESMM;
                                             OnPropertyChanged("ESMMApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel ESMMArchive = items.Find(e => e.ApplicationType == 9 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel ESMMArchive = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.ESMMArchive && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (ESMMArchive != null)
                                         {
                                             AccountApplication.ESMMArchiveApplication = ESMMArchive;
@@ -633,7 +633,7 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.DeactFailed:
                                     case CustomerApplicationStatus.DeactCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel ESMMDB = items.Find(e => e.ApplicationType == 8 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel ESMMDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.ESMM && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (ESMMDB != null)
                                         {
                                             AccountApplication.ESMMApplication = ESMMDB;
@@ -645,7 +645,7 @@ namespace AccountApplication.Start.ViewModel
                                             OnPropertyChanged("ESMMApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel ESMMArchiveDB = items.Find(e => e.ApplicationType == 9 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel ESMMArchiveDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.ESMMArchive && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (ESMMArchiveDB != null)
                                         {
                                             AccountApplication.ESMMArchiveApplication = ESMMArchiveDB;
@@ -669,14 +669,14 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.ActFailed:
                                     case CustomerApplicationStatus.ActCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel EMM = items.Find(e => e.ApplicationType == 10 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel EMM = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EMM && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (EMM != null)
                                         {
                                             AccountApplication.EMMApplication = EMM;
                                             OnPropertyChanged("EMMApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel EMMArchive = items.Find(e => e.ApplicationType == 11 && e.IsCreateOperation == true && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel EMMArchive = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EMMArchive && e.IsCreateOperation == true && e.ApplicationStatus != 6);
                                         if (EMMArchive != null)
                                         {
                                             AccountApplication.EMMArchiveApplication = EMMArchive;
@@ -687,7 +687,7 @@ namespace AccountApplication.Start.ViewModel
                                     case CustomerApplicationStatus.DeactFailed:
                                     case CustomerApplicationStatus.DeactCallbackWaiting:
 
-                                        EFaturaAccountApplicationViewModel EMMDB = items.Find(e => e.ApplicationType == 10 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel EMMDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EMM && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (EMMDB != null)
                                         {
                                             AccountApplication.EMMApplication = EMMDB;
@@ -699,7 +699,7 @@ namespace AccountApplication.Start.ViewModel
                                             OnPropertyChanged("EMMApplication");
                                         }
 
-                                        EFaturaAccountApplicationViewModel EMMArchiveDB = items.Find(e => e.ApplicationType == 11 && e.IsCreateOperation == false && e.ApplicationStatus != 6);
+                                        EFaturaAccountApplicationViewModel EMMArchiveDB = items.Find(e => e.ApplicationType == (int)ApplicationTypeEnum.EMMArchive && e.IsCreateOperation == false && e.ApplicationStatus != 6);
                                         if (EMMArchiveDB != null)
                                         {
                                             AccountApplication.EMMArchiveApplication = EMMArchiveDB;
