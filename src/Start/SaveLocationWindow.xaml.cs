@@ -46,8 +46,8 @@ namespace AccountApplication.Start
 
             // The characters invalid in a file name (separators, colon, wildcards among them) are
             // escaped into one character class, so any single occurrence rejects the name.
-            Regex _invalidRegEx = new Regex(string.Format("[{0}]", Regex.Escape(new String(System.IO.Path.GetInvalidFileNameChars()))));
-            if (_invalidRegEx.IsMatch(testName))
+            Regex invalidCharacters = new Regex(string.Format("[{0}]", Regex.Escape(new String(System.IO.Path.GetInvalidFileNameChars()))));
+            if (invalidCharacters.IsMatch(testName))
             {
                 return false;
             }

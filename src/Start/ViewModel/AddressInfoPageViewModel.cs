@@ -30,38 +30,38 @@ namespace AccountApplication.Start.ViewModel
         /// </summary>
         internal override Boolean IsValid()
         {
-            var name = new RequiredValidator();
-            var maxlength = new MaxLengthValidator();
+            var requiredValidator = new RequiredValidator();
+            var maxLengthValidator = new MaxLengthValidator();
 
-            if (name.Validate(AddressCountry, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (requiredValidator.Validate(AddressCountry, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
-            if (maxlength.Validate(AddressCountry, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
-                return false;
-
-            if (name.Validate(AddressCity, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
-                return false;
-            if (maxlength.Validate(AddressCity, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (maxLengthValidator.Validate(AddressCountry, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
 
-            if (name.Validate(AddressSubDivisionName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (requiredValidator.Validate(AddressCity, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
-            if (maxlength.Validate(AddressSubDivisionName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
-                return false;
-
-            if (maxlength.Validate(AddressRegion, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (maxLengthValidator.Validate(AddressCity, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
 
-            if (maxlength.Validate(AddressStreetName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (requiredValidator.Validate(AddressSubDivisionName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
-            if (name.Validate(AddressPostalZone, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (maxLengthValidator.Validate(AddressSubDivisionName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
-            if (maxlength.Validate(AddressPostalZone, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+
+            if (maxLengthValidator.Validate(AddressRegion, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
-            if (maxlength.Validate(AddressBuildingName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+
+            if (maxLengthValidator.Validate(AddressStreetName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
-            if (maxlength.Validate(AddressBuildingNumber, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (requiredValidator.Validate(AddressPostalZone, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
-            if (maxlength.Validate(AddressRoom, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (maxLengthValidator.Validate(AddressPostalZone, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxLengthValidator.Validate(AddressBuildingName, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxLengthValidator.Validate(AddressBuildingNumber, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxLengthValidator.Validate(AddressRoom, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
             return true;
         }

@@ -354,7 +354,7 @@ namespace AccountApplication.Start.ViewModel
                     // already stored on the service object are kept.
                     if (AccountApplication.EDefterCustomerSetting.Id == 0)
                     {
-                        var Edefetmodel = new EDefterCustomerSettingModel
+                        var ledgerSetting = new EDefterCustomerSettingModel
                         {
                             CustomerId = AccountApplication.CustomerWithDetail.UniqueId,
                             EdefterStartDate = AccountApplication.LedgerStartDate,
@@ -366,7 +366,7 @@ namespace AccountApplication.Start.ViewModel
                             IsLiquidation = false,
                             IncorporationDate = AccountApplication.IncorporationDate
                         };
-                        text = ManagementService.Post("v1/approve/addedeftercustomersetting", JsonConvert.SerializeObject(Edefetmodel), AccountApplication.Token);
+                        text = ManagementService.Post("v1/approve/addedeftercustomersetting", JsonConvert.SerializeObject(ledgerSetting), AccountApplication.Token);
                         AccountApplication.EDefterCustomerSetting = JsonConvert.DeserializeObject<EDefterCustomerSettingModel>(text);
                     }
                     else
@@ -383,7 +383,7 @@ namespace AccountApplication.Start.ViewModel
 
                     if (AccountApplication.EDefterCustomerDetail.Id == 0)
                     {
-                        var Edefetmodel = new EDefterCustomerDetailModel
+                        var ledgerDetail = new EDefterCustomerDetailModel
                         {
                             CustomerId = AccountApplication.CustomerWithDetail.UniqueId,
                             PhoneNumberDescription = AccountApplication.PhoneType.PhoneTypeConverter(true),
@@ -400,7 +400,7 @@ namespace AccountApplication.Start.ViewModel
                             EntityWebSiteUrl = AccountApplication.WebSite,
                             BusinessDescription = AccountApplication.BusinessDescription
                         };
-                        value = JsonConvert.SerializeObject(Edefetmodel);
+                        value = JsonConvert.SerializeObject(ledgerDetail);
                         text = ManagementService.Post("v1/approve/addedeftercustomerdetail", value, AccountApplication.Token);
                         AccountApplication.EDefterCustomerDetail = JsonConvert.DeserializeObject<EDefterCustomerDetailModel>(text);
                     }

@@ -23,9 +23,9 @@ namespace AccountApplication.Start.ViewModel
 
         internal override Boolean IsValid()
         {
-            var empty = new RequiredValidator();
-            var ilk3 = new PrefixValidator();
-            var maxlength = new MaxLengthValidator();
+            var requiredValidator = new RequiredValidator();
+            var prefixValidator = new PrefixValidator();
+            var maxLengthValidator = new MaxLengthValidator();
 
             if (!this.EArsivSelected)
                 return true;
@@ -34,33 +34,33 @@ namespace AccountApplication.Start.ViewModel
             // the input is fixed.
             Message = "";
 
-            if (empty.Validate(EarchivePrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (requiredValidator.Validate(EarchivePrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
-            if (ilk3.Validate(EarchivePrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
-                return false;
-
-            if (empty.Validate(EarchiveInternetSalesPrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
-                return false;
-            if (ilk3.Validate(EarchiveInternetSalesPrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (prefixValidator.Validate(EarchivePrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
 
-
-            if (empty.Validate(MersisNo, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (requiredValidator.Validate(EarchiveInternetSalesPrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
-            if (maxlength.Validate(MersisNo, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
-                return false;
-            if (empty.Validate(RegisterNumber, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
-                return false;
-            if (maxlength.Validate(RegisterNumber, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
-                return false;
-            if (empty.Validate(TaxOffice, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
-                return false;
-            if (maxlength.Validate(TaxOffice, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (prefixValidator.Validate(EarchiveInternetSalesPrefix, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
 
-            // A null date gives an empty string here, which the required check rejects before the
+
+            if (requiredValidator.Validate(MersisNo, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxLengthValidator.Validate(MersisNo, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (requiredValidator.Validate(RegisterNumber, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxLengthValidator.Validate(RegisterNumber, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (requiredValidator.Validate(TaxOffice, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+            if (maxLengthValidator.Validate(TaxOffice, CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+                return false;
+
+            // A null date gives an requiredValidator string here, which the required check rejects before the
             // range check compares against it.
-            if (empty.Validate(ArchiveStartDate.ToString(), CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
+            if (requiredValidator.Validate(ArchiveStartDate.ToString(), CultureInfo.CurrentCulture) != ValidationResult.ValidResult)
                 return false;
             // The start date must lie strictly inside the certificate validity: for a certificate
             // valid from the 1st to the 31st, only dates from the 2nd to the 30th are accepted.

@@ -48,11 +48,11 @@ namespace AccountApplication.Start.ViewModel
         {
             // The parameter is expected to be the PasswordBox itself; the password is read as
             // plain text from it.
-            var securePassword = (parameter as PasswordBox).Password;
+            var password = (parameter as PasswordBox).Password;
             TokenModel model = new TokenModel()
             {
                 username = UserName,
-                password = securePassword,
+                password = password,
                 client_id = "homeApp"
             };
             bool login = false;
@@ -79,7 +79,7 @@ namespace AccountApplication.Start.ViewModel
                 // UserName already writes through to the model, so this assignment stores the same
                 // value again.
                 AccountApplication.UserName = UserName;
-                AccountApplication.Password = securePassword;
+                AccountApplication.Password = password;
                 IsLogin = true;
             }
             else
