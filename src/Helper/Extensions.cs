@@ -13,7 +13,7 @@ namespace AccountApplication.Helper
 		/// </summary>
 		public static string PhoneTypeConverter(this string input, bool reverse)
 		{
-			if (reverse==true)
+			if (reverse)
 				switch (input)
 				{
 					case "1": return "main";

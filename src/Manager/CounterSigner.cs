@@ -40,7 +40,7 @@ namespace AccountApplication.Manager
                 Config = config
             };
             //Document nesnesi context e set edilir.
-            context.Document = (doc);
+            context.Document = doc;
             // Existing timestamps are not validated while the current signature is read.
             context.ValidateTimeStamps = false;
 
@@ -57,7 +57,7 @@ namespace AccountApplication.Manager
                 if (item.GetType().IsAssignableFrom(typeof(X509Data)))
                 {
                     X509Data data = (X509Data)item;
-                    X509SubjectName subject = new tr.gov.tubitak.uekae.esya.api.xmlsignature.model.keyinfo.x509.X509SubjectName(context, cert.getSubject().stringValue());
+                    X509SubjectName subject = new X509SubjectName(context, cert.getSubject().stringValue());
                     data.add(subject);
                     break;
                 }
@@ -65,7 +65,7 @@ namespace AccountApplication.Manager
 
             // The claimed role is always "Supplier".
             SignerRole role = new SignerRole(context, new ClaimedRole[] { new ClaimedRole(context, "Supplier") });
-            signature.QualifyingProperties.SignedSignatureProperties.SignerRole = (role);
+            signature.QualifyingProperties.SignedSignatureProperties.SignerRole = role;
             signature.KeyInfo.add(new KeyValue(context, cert.asX509Certificate2().PublicKey.Key));
             // Local time from DateTime.Now, not UTC.
             signature.QualifyingProperties.SignedSignatureProperties.SigningTime = DateTime.Now;

@@ -80,9 +80,7 @@ namespace AccountApplication.Model
 
             _gosterilecek_ad += this.Cer.getSubject().getCommonNameAttribute();
 
-            // The label is passed as an argument, not as the format string, so braces in a common
-            // name are shown as they are.
-            return string.Format("{0}", _gosterilecek_ad);
+            return _gosterilecek_ad;
         }
 
         public virtual event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;

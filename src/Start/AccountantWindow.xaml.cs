@@ -232,7 +232,7 @@ namespace AccountApplication.Start
         private void AccountantTitle_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // A null SelectedValue counts as not "4" and takes the else branch.
-            if (this.TitleType.SelectedValue != null ? this.TitleType.SelectedValue.ToString() == "4" : false)
+            if (this.TitleType.SelectedValue?.ToString() == "4")
             {
                 this.Title.IsEnabled = true;
                 this.EngagementType.Text = "-";

@@ -851,7 +851,6 @@ namespace AccountApplication.Start.ViewModel
                         MessageBox.Show("Hata: " + ex.Message);
                         return;
                     }
-                    var httpResponse = (HttpWebResponse)response;
                     using (Stream data = response.GetResponseStream())
                     using (var reader = new StreamReader(data))
                     {

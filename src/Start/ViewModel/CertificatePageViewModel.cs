@@ -1,6 +1,5 @@
 using AccountApplication.Command;
 using AccountApplication.Model;
-using AccountApplication.Start.ViewModel;
 using System;
 using tr.gov.tubitak.uekae.esya.api.smartcard.pkcs11;
 using tr.gov.tubitak.uekae.esya.asn.x509;
@@ -14,7 +13,6 @@ using tr.gov.tubitak.uekae.esya.api.common.util;
 using tr.gov.tubitak.uekae.esya.api.common.util.bag;
 using System.Windows;
 using Newtonsoft.Json;
-using System.CodeDom;
 
 namespace AccountApplication.Start.ViewModel
 {
@@ -344,16 +342,14 @@ namespace AccountApplication.Start.ViewModel
                 {
                     // A temporary SmartCard of the chosen type is used only to list the slots that
                     // have a token.
-                    long[] slots = (new SmartCard(GetCardType())).getTokenPresentSlotList();
-                    long slot = 0;
+                    long[] slots = new SmartCard(GetCardType()).getTokenPresentSlotList();
                     if (slots.Length == 0)
                     {
                         MessageBox.Show("Bilgisayara takılı usb cihaz bulunamadı.");
                         return;
                     }
-                    for (int i = 0; i < slots.Length; i++)
+                    foreach (long slot in slots)
                     {
-                        slot = slots[i];
                         card = new P11SmartCard(GetCardType());
                         card.openSession(slot);
                         CardList.Add(card);
@@ -429,16 +425,7 @@ namespace AccountApplication.Start.ViewModel
         {
             certificates.Clear();
             foreach (IBaseSmartCard card in CardList)
-            {
-                try
-                {
-                    card.closeSession();
-                }
-                catch
-                {
-                    throw;
-                }
-            }
+                card.closeSession();
             CardList.Clear();
 
             // Set to an empty entry rather than null, so IsCertificateSelected is false until a

@@ -290,7 +290,7 @@ namespace AccountApplication.Start.ViewModel
                 }
                 else
                 {
-                    System.Windows.MessageBox.Show("Otp Şifresi Hatalı");
+                    MessageBox.Show("Otp Şifresi Hatalı");
                     AccountApplication.IsLogin = false;
                     IsWaitingOtp = true;
                 }

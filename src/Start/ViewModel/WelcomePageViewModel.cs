@@ -76,9 +76,6 @@ namespace AccountApplication.Start.ViewModel
 
             if (login == true)
             {
-                // UserName already writes through to the model, so this assignment stores the same
-                // value again.
-                AccountApplication.UserName = UserName;
                 AccountApplication.Password = password;
                 IsLogin = true;
             }
